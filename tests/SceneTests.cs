@@ -1,0 +1,77 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The scripts share the engine's static state (camera mode, running coroutines).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Runs the scripts in the example's scene, as the engine would.
+public class SceneTests
+{
+	readonly Scene s = new Scene();
+
+	[Fact]
+	public void EyeCameraIsDrawnAtItsPixelRectCountedFromTheTop()
+	{
+		var log = new System.IO.StringWriter();
+		Console.SetOut(log);
+		s.camera.gameObject.SendMessage("Start");
+		s.camera.gameObject.SendMessage("OnPreRender");
+		Assert.Contains("at (x:0, y:540, width:960, height:540)", log.ToString());
+		Assert.Null(s.camera.targetTexture);
+	}
+
+	[Fact]
+	public void SortIntroVideoPutsSpritesInNameOrder()
+	{
+		s.player.gameObject.SendMessage("AlphabeticalSort");
+		var names = s.player.introVideo.Select(sprite => sprite.name).ToArray();
+		Assert.Equal(names.Order(), names);
+	}
+
+	[Fact]
+	public void TreesFaceAwayFromTheCameraAndStayUpright()
+	{
+		s.forest.gameObject.SendMessage("Update");
+		foreach (Transform tree in s.forest.trees)
+			Assert.Equal((-1 / MathF.Sqrt(5), 0f, -2 / MathF.Sqrt(5)), (tree.forward.x, tree.forward.y, tree.forward.z));
+	}
+
+	[Fact]
+	public void FillCollidersFindsOnlyThoseOnActiveObjects()
+	{
+		s.debug.gameObject.SendMessage("FindAllColliders");
+		Assert.Contains(s.objects[0].GetComponent<Collider>(), s.debug.colliders);
+		Assert.DoesNotContain(s.objects[7].GetComponent<Collider>(), s.debug.colliders);
+	}
+
+	[Fact]
+	public void DebugSwitchesDeactivateTheirGroupAndDisableColliders()
+	{
+		var d = s.debug;
+		var groups = new[] { d.terrain, d.dinosaurs, d.lights, d.trees, d.flares, d.rocks, d.bushes };
+		var switches = new Action<bool>[] { d.ToggleTerrain, d.ToggleDinosaurs, d.ToggleLights, d.ToggleTrees, d.ToggleFlares, d.ToggleRocks, d.ToggleBushes };
+		for (int i = 0; i < groups.Length; i++)
+		{
+			switches[i](false);
+			Assert.False(groups[i][0].activeSelf);
+			switches[i](true);
+			Assert.True(groups[i][0].activeSelf);
+		}
+		d.colliders = new[] { s.objects[6].GetComponent<Collider>() };
+		d.ToggleColliders(false);
+		Assert.False(d.colliders[0].enabled);
+		Assert.True(s.objects[6].activeSelf);
+	}
+
+	[Fact]
+	public void OverrideShaderIsSetWithAnEmptyTagAndReset()
+	{
+		s.debug.ToggleOverrideShader(true);
+		Assert.Same(s.debug.replacementShader, s.camera.replacementShader);
+		Assert.Equal("", s.camera.replacementTag);
+		s.debug.ToggleOverrideShader(false);
+		Assert.Null(s.camera.replacementShader);
+	}
+}
