@@ -84,6 +84,7 @@ public class OptimizedMoviePlayerManager : MonoBehaviour
 
             if ((int)currentIndex > introVideo.Length - 30 && !isFadingOut)
             {
+                StartCoroutine(FadeOutRoutine());
             }
             yield return null;
         }
@@ -100,6 +101,7 @@ public class OptimizedMoviePlayerManager : MonoBehaviour
         while (lerpValue < 1)
         {
             lerpValue += Time.deltaTime;
+            CanvasGroupRef.alpha = Mathf.Lerp(1, 0, lerpValue);
             yield return null;
         }
     }

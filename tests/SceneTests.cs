@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Mode = CameraModeManager.CameraMode;
 
 // The scripts share the engine's static state (camera mode, running coroutines).
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -73,5 +74,53 @@ public class SceneTests
 		Assert.Equal("", s.camera.replacementTag);
 		s.debug.ToggleOverrideShader(false);
 		Assert.Null(s.camera.replacementShader);
+	}
+
+	void StartIntro(Mode mode)
+	{
+		CameraModeManager.cameraMode = mode;
+		s.player.GetComponent<AudioSource>().time = 5;
+		s.Send("Awake");
+		s.Send("Start");
+	}
+
+	void RunWhile(Func<bool> condition)
+	{
+		for (int frame = 0; frame < 1000 && condition(); frame++) s.Frame();
+		Assert.False(condition());
+	}
+
+	[Fact]
+	public void IntroPlaysOnTheSingleScreenAndFadesOverItsLastThirtySprites()
+	{
+		StartIntro(Mode.NonVR);
+		var (player, audio) = (s.player, s.player.GetComponent<AudioSource>());
+		Assert.True(audio.clip == player.introClipRef && audio.time == 0 && audio.isPlaying);
+		var (shown, alpha, last) = (0, 1f, player.introVideo.Length - 1);
+		RunWhile(() =>
+		{
+			if (MainControl.ins.isIntroDone) return false;
+			int index = Array.FindIndex(player.introVideo, sprite => sprite.texture == player.singleScreen.texture);
+			Assert.InRange(index, shown, shown + 1);
+			Assert.InRange(player.nonVRCanvasGroup.alpha, index <= last - 30 ? 1 : 0, alpha);
+			(shown, alpha) = (index, player.nonVRCanvasGroup.alpha);
+			return true;
+		});
+		Assert.Equal(last, shown);
+		Assert.InRange(alpha, 0.001f, 0.1f); // faded while the last sprite showed
+		Assert.Equal(0, player.nonVRCanvasGroup.alpha, 3);
+	}
+
+	[Fact]
+	public void InVR3DTheIntroGoesToCardboardAndKeepsItsCanvasGroupAfterAModeChange()
+	{
+		StartIntro(Mode.VR3D);
+		Assert.Same(s.player.introVideo[0].texture, s.player.cardboardScreen.texture);
+		Assert.Null(s.player.singleScreen.texture);
+		RunWhile(() => s.player.vrCanvasGroup.alpha == 1);
+		CameraModeManager.cameraMode = Mode.NonVR;
+		RunWhile(() => !MainControl.ins.isIntroDone);
+		Assert.Equal(0, s.player.vrCanvasGroup.alpha, 3);
+		Assert.Equal(1, s.player.nonVRCanvasGroup.alpha);
 	}
 }
