@@ -29,7 +29,7 @@ public class Scene
 		(player.nonVRCanvasGroup, player.vrCanvasGroup, player.introClipRef) = (Add<CanvasGroup>(""), Add<CanvasGroup>(""), new AudioClip());
 
 		forest.cameraRef = camera.gameObject.transform;
-		forest.trees = new[] { new GameObject("tree").transform, new GameObject("tree").transform };
+		forest.trees = Enumerable.Range(0, 3).Select(i => new GameObject("tree").transform).ToArray();
 
 		var o = objects;
 		(debug.terrain, debug.dinosaurs, debug.lights, debug.flares, debug.rocks, debug.bushes) = (o[..1], o[1..2], o[2..3], o[3..4], o[4..5], o[5..6]);
@@ -59,20 +59,23 @@ class Program
 		var s = new Scene();
 		s.Send("AlphabeticalSort");
 		s.Send("FindAllColliders");
-		Console.WriteLine($"Sort introVideo: {s.player.introVideo[0].name} first, {s.player.introVideo[^1].name} last; Fill Colliders: {s.debug.colliders.Length} found");
+		Console.WriteLine($"Sort introVideo: {s.player.introVideo[0].name} first, {s.player.introVideo[^1].name} last");
+		Console.WriteLine($"Fill Colliders: {s.debug.colliders.Length} found");
 		s.Send("Awake");
 		s.Send("Start");
 		s.camera.gameObject.SendMessage("OnPreRender");
 		while (!MainControl.ins.isIntroDone) s.Frame();
 		var f = s.forest.trees[0].forward;
 		RawImage screen = s.player.cardboardScreen.texture ? s.player.cardboardScreen : s.player.singleScreen;
-		Console.WriteLine($"Tree forward: ({f.x:F2}, {f.y:F2}, {f.z:F2}); intro shown on {screen.name} up to {screen.texture}, alpha at its end {s.player.CanvasGroupRef.alpha:F2}; intro done");
+		Console.WriteLine($"Tree forward: ({f.x:F2}, {f.y:F2}, {f.z:F2})");
+		Console.WriteLine($"Intro shown on {screen.name} up to {screen.texture}, alpha at its end {s.player.CanvasGroupRef.alpha:F2}");
+		Console.WriteLine("Intro done");
 
 		var d = s.debug;
 		foreach (Action<bool> toggle in new Action<bool>[] { d.ToggleTerrain, d.ToggleDinosaurs, d.ToggleLights, d.ToggleTrees, d.ToggleColliders, d.ToggleFlares, d.ToggleRocks, d.ToggleBushes })
 			toggle(false);
 		d.ToggleOverrideShader(true);
-		Console.WriteLine($"Active after the switches: {string.Join(", ", s.objects.Where(o => o.activeSelf).Select(o => o.name))}; " +
-			$"colliders enabled: {d.colliders.Count(c => c.enabled)}; replacement shader: {s.camera.replacementShader}");
+		Console.WriteLine($"Active after the switches: {string.Join(", ", s.objects.Where(o => o.activeSelf).Select(o => o.name))}; colliders enabled: {d.colliders.Count(c => c.enabled)}");
+		Console.WriteLine($"Replacement shader: {s.camera.replacementShader}");
 	}
 }

@@ -7,7 +7,6 @@ using Mode = CameraModeManager.CameraMode;
 // The scripts share the engine's static state (camera mode, running coroutines).
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Runs the scripts in the example's scene, as the engine would.
 public class SceneTests
 {
 	readonly Scene s = new Scene();
