@@ -34,13 +34,14 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T>() => Component.all.Where(c => c.gameObject == this).OfType<T>().FirstOrDefault();
+		IEnumerable<Component> components => Component.all.Where(c => c.gameObject == this);
+		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public void SetActive(bool value) => activeSelf = value;
 
 		// Calls the method on each component that has it, private ones too.
 		public void SendMessage(string methodName)
 		{
-			foreach (Component c in Component.all.Where(c => c.gameObject == this).ToArray())
+			foreach (Component c in components.ToArray())
 				c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, null);
 		}
 	}
