@@ -4,9 +4,6 @@ using UnityEngine;
 using Xunit;
 using Mode = CameraModeManager.CameraMode;
 
-// The scripts share the engine's static state (camera mode, running coroutines).
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class SceneTests
 {
 	readonly Scene s = new Scene();
@@ -17,7 +14,8 @@ public class SceneTests
 		var log = new System.IO.StringWriter();
 		Console.SetOut(log);
 		s.camera.gameObject.SendMessage("Start");
-		s.camera.gameObject.SendMessage("OnPreRender");
+		s.camera.gameObject.SendMessage("LateUpdate");
+		s.camera.Render();
 		Assert.Contains("at (x:0, y:540, width:960, height:540)", log.ToString());
 		Assert.Null(s.camera.targetTexture);
 	}
