@@ -63,7 +63,8 @@ class Program
 		Console.WriteLine($"Fill Colliders: {s.debug.colliders.Length} found");
 		s.Send("Awake");
 		s.Send("Start");
-		s.camera.gameObject.SendMessage("OnPreRender");
+		s.camera.gameObject.SendMessage("LateUpdate");
+		s.camera.Render();
 		while (!MainControl.ins.isIntroDone) s.Frame();
 		var f = s.forest.trees[0].forward;
 		RawImage screen = s.player.cardboardScreen.texture ? s.player.cardboardScreen : s.player.singleScreen;

@@ -26,7 +26,7 @@ public class CardboardRenderTarget : MonoBehaviour {
         format = (bool)stereoScreen ? stereoScreen.format : RenderTextureFormat.RGB565;
     }
 
-    void OnPreRender() {
+    void LateUpdate() {
 
         camera.targetTexture = RenderTexture.GetTemporary((int)pixRect.width, (int)pixRect.height, depth, format);
         camera.Render();
@@ -46,7 +46,7 @@ public class CardboardRenderTarget : MonoBehaviour {
         GL.PopMatrix();
         
         RenderTexture.active = oldRenderTex;
-        // Released and cleared every frame, so each OnPreRender renders into a fresh temporary
+        // Released and cleared every frame, so each LateUpdate renders into a fresh temporary
         // texture.
         RenderTexture.ReleaseTemporary(camera.targetTexture);
         camera.targetTexture = null;

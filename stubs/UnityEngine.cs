@@ -125,7 +125,14 @@ namespace UnityEngine
 		public Rect pixelRect;
 		public Shader replacementShader { get; private set; }
 		public string replacementTag { get; private set; }
-		public void Render() { }
+		bool rendering;
+		public void Render()
+		{
+			if (rendering) throw new InvalidOperationException("Recursive rendering");
+			rendering = true;
+			gameObject.SendMessage("OnPreRender");
+			rendering = false;
+		}
 		public void SetReplacementShader(Shader shader, string tag) => (replacementShader, replacementTag) = (shader, tag);
 		public void ResetReplacementShader() => SetReplacementShader(null, null);
 	}
