@@ -44,6 +44,12 @@ public class Scene
 		foreach (var o in new[] { camera.gameObject, player.gameObject, forest.gameObject, debug.gameObject }) o.SendMessage(message);
 	}
 
+	public void RenderEyeCamera()
+	{
+		Send("LateUpdate");
+		camera.Render();
+	}
+
 	public void Frame()
 	{
 		Send("Update");
@@ -63,8 +69,7 @@ class Program
 		Console.WriteLine($"Fill Colliders: {s.debug.colliders.Length} found");
 		s.Send("Awake");
 		s.Send("Start");
-		s.camera.gameObject.SendMessage("LateUpdate");
-		s.camera.Render();
+		s.RenderEyeCamera();
 		while (!MainControl.ins.isIntroDone) s.Frame();
 		var f = s.forest.trees[0].forward;
 		RawImage screen = s.player.cardboardScreen.texture ? s.player.cardboardScreen : s.player.singleScreen;

@@ -14,8 +14,7 @@ public class SceneTests
 		var log = new System.IO.StringWriter();
 		Console.SetOut(log);
 		s.camera.gameObject.SendMessage("Start");
-		s.camera.gameObject.SendMessage("LateUpdate");
-		s.camera.Render();
+		s.RenderEyeCamera();
 		Assert.Contains("at (x:0, y:540, width:960, height:540)", log.ToString());
 		Assert.Null(s.camera.targetTexture);
 	}
