@@ -19,11 +19,11 @@ public class CardboardRenderTarget : MonoBehaviour {
         camera.targetTexture = stereoScreen;
 
         pixRect = camera.pixelRect;
-        screenWidth = (bool)stereoScreen ? stereoScreen.width : Screen.width;
-        screenHeight = (bool)stereoScreen ? stereoScreen.height : Screen.height;
+        screenWidth = stereoScreen ? stereoScreen.width : Screen.width;
+        screenHeight = stereoScreen ? stereoScreen.height : Screen.height;
 
-        depth = (bool)stereoScreen ? stereoScreen.depth : 16;
-        format = (bool)stereoScreen ? stereoScreen.format : RenderTextureFormat.RGB565;
+        depth = stereoScreen ? stereoScreen.depth : 16;
+        format = stereoScreen ? stereoScreen.format : RenderTextureFormat.RGB565;
     }
 
     void LateUpdate() {
